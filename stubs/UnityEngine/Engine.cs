@@ -11,7 +11,7 @@ namespace UnityEngine
     {
         public static Dictionary<string, Action> s_Scenes = new Dictionary<string, Action>();
         public static string s_Scene;
-        public static string s_NextScene;
+        internal static string s_NextScene;
 
         /// <summary>
         /// Every object of the scene, prefabs included.
@@ -142,7 +142,7 @@ namespace UnityEngine
             s_Contacts = touching;
         }
 
-        public static void SendMessage(GameObject obj, string method, params object[] args)
+        static void SendMessage(GameObject obj, string method, params object[] args)
         {
             foreach(MonoBehaviour behaviour in obj.m_Components.OfType<MonoBehaviour>().ToList())
             {

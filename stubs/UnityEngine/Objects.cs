@@ -7,7 +7,7 @@ namespace UnityEngine
     public class Object
     {
         public string name;
-        public bool m_Destroyed;
+        internal bool m_Destroyed;
 
         /// <summary>
         /// A destroyed object compares equal to null.
@@ -44,7 +44,7 @@ namespace UnityEngine
     {
         public string tag = "Untagged";
         public Transform transform;
-        public List<Component> m_Components = new List<Component>();
+        internal List<Component> m_Components = new List<Component>();
 
         /// <summary>
         /// A prefab and its children are never ticked and never hit; copies of it are.
@@ -104,7 +104,7 @@ namespace UnityEngine
 
     public class MonoBehaviour : Component
     {
-        public bool m_Started;
+        internal bool m_Started;
     }
 
     public class Transform : Component
@@ -150,7 +150,7 @@ namespace UnityEngine
         public List<string> m_Triggers = new List<string>();
         public string m_Event;
         public float m_EventTime;
-        public float m_Time;
+        internal float m_Time;
 
         public void SetTrigger(string name)
         {
