@@ -48,7 +48,7 @@ public class GameTests
     }
 
     [Fact]
-    public void TypedLinesStartTheGameAndBadLinesAreReported()
+    public void TypedLinesStartAndQuitTheGameAndBadLinesAreReported()
     {
         TextWriter console = System.Console.Out;
         StringWriter output = new StringWriter();
@@ -255,12 +255,6 @@ public class GameTests
         Assert.Equal(1, WaveManager.s_WaveManager.Wave);
         Assert.Equal("0", Score.s_Instance.m_Text.text);
         Assert.Equal(0, Score.s_Instance.m_Score);
-    }
-
-    [Fact]
-    public void EscapeQuits()
-    {
-        Assert.False(Program.Play(1.0f, "Escape"));
     }
 
     [Fact]
