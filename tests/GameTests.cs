@@ -171,6 +171,13 @@ public class GameTests
         Assert.Equal(x, walker.transform.position.x);
         Assert.Equal(new[] { "Jump", "ZakoAttack", "ZakoAttack" }, AudioSource.s_Played);
         Assert.Equal(Bayonetta.BayoState.Jumping, Player.m_State);
+
+        // A shove too small to leave the zone: it attacks again once the damage time is over.
+        walker.m_ShoveSpeed = 0.0f;
+        walker.OnShot(Player.m_BulletPrefab.GetComponent<Bullet>());
+        Play(1.1f);
+        Assert.Equal(Zako.ZakoState.Attacking, walker.m_State);
+        Assert.Equal(x, walker.transform.position.x);
     }
 
     [Fact]

@@ -109,7 +109,8 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Sends the enter message for each pair of colliders that began to overlap this frame.
+        /// Sends the enter message for each pair of colliders that began to overlap this frame, and the
+        /// trigger stay message for each pair that still overlaps.
         /// </summary>
         static void Touch()
         {
@@ -122,17 +123,18 @@ namespace UnityEngine
                 {
                     Collider2D a = colliders[i];
                     Collider2D b = colliders[j];
-                    if(!a.Overlaps(b) || !touching.Add((a, b)) || s_Contacts.Contains((a, b)))
+                    if(!a.Overlaps(b) || !touching.Add((a, b)))
                     {
                         continue;
                     }
 
                     if(a.isTrigger || b.isTrigger)
                     {
-                        SendMessage(a.gameObject, "OnTriggerEnter2D", b);
-                        SendMessage(b.gameObject, "OnTriggerEnter2D", a);
+                        string message = s_Contacts.Contains((a, b)) ? "OnTriggerStay2D" : "OnTriggerEnter2D";
+                        SendMessage(a.gameObject, message, b);
+                        SendMessage(b.gameObject, message, a);
                     }
-                    else
+                    else if(!s_Contacts.Contains((a, b)))
                     {
                         SendMessage(a.gameObject, "OnCollisionEnter2D", new Collision2D { collider = b, gameObject = b.gameObject });
                         SendMessage(b.gameObject, "OnCollisionEnter2D", new Collision2D { collider = a, gameObject = a.gameObject });
