@@ -2,7 +2,7 @@ using UnityEngine;
 /// <summary>
 /// Destroys any object whose collider hits this one, not just bullets.
 /// </summary>
-public class BulletCatcher : MonoBehaviour // void to gameobject bullet
+public class BulletCatcher : MonoBehaviour
 {
     void OnCollisionEnter2D(Collision2D coll)
     {
