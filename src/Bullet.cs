@@ -27,8 +27,8 @@ public class Bullet : MonoBehaviour
         }
         if(coll.collider.tag == "Tamogoro")
         {
-            Tamogoro t = coll.collider.GetComponent<Tamogoro>();
-            t.OnShot(this);
+            Tamogoro tamogoro = coll.collider.GetComponent<Tamogoro>();
+            tamogoro.OnShot(this);
 
             Destroy(this.gameObject);
         }
